@@ -135,7 +135,5 @@ namespace UnityEngine
 		public void Stop() { _playing = null; }
 
 		public bool isPlaying { get { return _playing != null && EngineHost.time < _endTime; } }
-
-		public bool IsPlaying(string name) { return isPlaying && _playing.name == name; }
 	}
 }

@@ -230,13 +230,13 @@ namespace UnityEngine
 
 		// Copies a whole tree with its components' serialized fields; references inside the
 		// tree point at the copies. Events are not copied.
-		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			GameObject copy = CopyTree(source, map);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
+			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);

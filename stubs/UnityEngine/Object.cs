@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public virtual string name { get; set; }
 
-		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, Quaternion.identity); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, position, rotation); }
 
 		// Removed at the end of the frame, as in Unity.
