@@ -186,7 +186,7 @@ public class GenerateLevelIconsScript : MonoBehaviour
 		
 		CheckAchievmentsIconsScript checkIconScript = go.GetComponent<CheckAchievmentsIconsScript>();
 		if (checkIconScript != null)
-			checkIconScript.CheckAchievmentsIcons(id - 1, _alternateIcon.name.Contains("Edit"));
+			checkIconScript.CheckAchievmentsIcons(id - 1, _alternateIcon != null && _alternateIcon.name.Contains("Edit"));
 		
 		go.transform.parent = gameObject.transform;
 		

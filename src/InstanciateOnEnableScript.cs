@@ -32,6 +32,8 @@ public class InstanciateOnEnableScript : MonoBehaviour
 
 	public void OnDisable()
 	{
+		// A run still waiting for the end of the frame would create children after the disable.
+		StopCoroutine("CreateObjects");
 		if (_instanciatedObjects == null)
 			return;
 

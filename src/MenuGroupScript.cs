@@ -72,9 +72,9 @@ public class MenuGroupScript : MonoBehaviour
 		for (int i = 0; i < gameObject.transform.childCount; ++i)
 			gameObject.transform.GetChild(i).gameObject.SetActiveRecursively(false);
 		
-		// Closes any text box still being edited so it does not keep taking input once the menu is
-		// hidden.
-		TextBoxScript[] TextBoxes = GetComponentsInChildren<TextBoxScript>();
+		// Closes any text box still being edited, including those just deactivated above, so it
+		// does not keep taking input once the menu is shown again.
+		TextBoxScript[] TextBoxes = GetComponentsInChildren<TextBoxScript>(true);
 		
 		foreach (TextBoxScript go in TextBoxes)
 			go.CloseTextEdition();

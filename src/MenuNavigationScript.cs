@@ -199,7 +199,7 @@ public class MenuNavigationScript : MonoBehaviour {
 			// Showing acts only when the button is hidden or still animating, so a visible button
 			// is not replayed; the buttonEntrance clip runs if present, otherwise the renderer is
 			// simply turned on.
-			if (b && (!elt.GetComponent<Renderer>().enabled || elt.GetComponent<Animation>().isPlaying))
+			if (b && (!elt.GetComponent<Renderer>().enabled || elt.GetComponent<Animation>() != null && elt.GetComponent<Animation>().isPlaying))
 			{
 				if (elt.GetComponent<Animation>() != null)
 				{
@@ -211,7 +211,7 @@ public class MenuNavigationScript : MonoBehaviour {
 				else
 					elt.GetComponent<Renderer>().enabled = b;
 			}
-			else if (!b && (elt.GetComponent<Renderer>().enabled || elt.GetComponent<Animation>().isPlaying))
+			else if (!b && (elt.GetComponent<Renderer>().enabled || elt.GetComponent<Animation>() != null && elt.GetComponent<Animation>().isPlaying))
 			{
 				// Hiding mirrors showing, using the buttonExit clip.
 				if (elt.GetComponent<Animation>() != null)

@@ -40,9 +40,10 @@ public class MenuProfileHandlingScript : MonoBehaviour
 		{
 			WBProfileManager.Instance.DeleteProfile(ToDeleteProfile);
 
-			// The handler is added on each delete click, so it is removed here; otherwise it would
-			// run again on a later confirmation.
+			// Both handlers are added on each delete click, so both are removed here; otherwise they
+			// would run again on a later confirmation.
 			MenuNavigationScript.Instance._confirmYesButton.ClickedUp -= DeleteProfile;
+			MenuNavigationScript.Instance._confirmNoButton.ClickedUp -= CancelDeleteProfile;
 			// Returns to the menu recorded as LastMenu.
 			MenuNavigationScript.Instance.ActivateMenu(GameObject.Find(MenuNavigationScript.LastMenu).GetComponent<MenuGroupScript>());
 		}
@@ -50,7 +51,8 @@ public class MenuProfileHandlingScript : MonoBehaviour
 	
 	public void CancelDeleteProfile()
 	{
-		// Removed for the same reason as in DeleteProfile.
+		// Both removed for the same reason as in DeleteProfile.
+		MenuNavigationScript.Instance._confirmYesButton.ClickedUp -= DeleteProfile;
 		MenuNavigationScript.Instance._confirmNoButton.ClickedUp -= CancelDeleteProfile;
 		MenuNavigationScript.Instance.ActivateMenu(GameObject.Find(MenuNavigationScript.LastMenu).GetComponent<MenuGroupScript>());
 	}
@@ -159,13 +161,13 @@ public class MenuProfileHandlingScript : MonoBehaviour
 			var lastI = _profilesTextBoxes[j];
 			_profilesTextBoxes[j].EditionStopped += () => 
 			{
-				// A non-blank name creates the profile in slot j, shows that slot's controls and
-				// toggles it on.
+				// A non-blank name creates the profile in slot j, shows that slot's delete button and
+				// toggle, hides its focus object as for any filled slot, and toggles it on.
 				if (lastI.Text.Trim() != string.Empty)
 				{
 					WBProfileManager.Instance.CreateProfile(j, lastI.Text);
 					_deleteProfilesButtons[j].gameObject.SetActiveRecursively(true);
-					_profilesFocus[j].gameObject.SetActiveRecursively(true);
+					_profilesFocus[j].gameObject.SetActiveRecursively(false);
 					_profilesToggles[j].gameObject.SetActiveRecursively(true);
 					_profilesToggles[j].Toggle();
 				}

@@ -62,6 +62,13 @@ public class JobTests : IDisposable
 		Run("key Escape", "wait 1");
 		Assert.NotNull(At("MainMenu/Custom"));
 		Assert.False(At("BackButton").GetComponent<ClickablePlaneScript>().enabled);
+
+		// A back button already shown and with no Animation does not stop the next menu from entering.
+		GameObject back = At("BackButton");
+		UnityEngine.Object.Destroy(back.GetComponent<Animation>());
+		Open("MainMenu/Worlds");
+		Open("WorldsMenu/IconWorld(Clone)");
+		Assert.True(At("WorldLevelsMenu").GetComponent<MenuGroupScript>().enabled);
 	}
 
 	[Fact]
@@ -91,6 +98,12 @@ public class JobTests : IDisposable
 		Open("ProfilesMenu/Slots/Slot[1]/Delete");
 		Open("ConfirmScreen/No");
 		Assert.NotNull(WBProfileManager.Instance.ListOfProfiles[1]);
+		// A later confirmation on the shared yes button, from another script, deletes nothing.
+		MenuNavigationScript.Instance.ActivateMenu(MenuNavigationScript.Instance._confirmScreen.GetComponent<MenuGroupScript>());
+		Host.Wait(1);
+		Open("ConfirmScreen/Yes");
+		Assert.NotNull(WBProfileManager.Instance.ListOfProfiles[1]);
+		Run("key Escape", "wait 1");
 		Open("ProfilesMenu/Slots/Slot[1]/Delete");
 		Open("ConfirmScreen/Yes");
 		Assert.Null(WBProfileManager.Instance.ListOfProfiles[1]);
@@ -134,6 +147,13 @@ public class JobTests : IDisposable
 		Assert.Equal(3, At("WorldLevelsMenu").GetComponent<MenuGroupScript>().Parameter);
 		Assert.Equal(8, At("WorldLevelsMenu").transform.childCount);
 		Assert.Equal("3", Text("WorldLevelsMenu/IconPlay(Clone)[0]/IDText"));
+
+		// A grid with no alternate prefab still marks the achievements of its icons.
+		Open("BackButton");
+		GameObject.Find("WorldLevelsMenu").GetComponent<GenerateLevelIconsScript>()._alternateIcon = null;
+		Open("WorldsMenu/IconWorld(Clone)[1]");
+		Assert.Equal(8, At("WorldLevelsMenu").transform.childCount);
+		Assert.Equal("2", Text("WorldLevelsMenu/IconLevel(Clone)[0]/IDText"));
 	}
 
 	[Fact]

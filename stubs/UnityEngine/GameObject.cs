@@ -54,10 +54,10 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return _components.FirstOrDefault(type.IsInstanceOfType); }
 
-		// Like Unity's default, components of inactive objects are left out.
-		public T[] GetComponentsInChildren<T>() where T : class
+		// Like Unity's default, components of inactive objects are left out unless asked for.
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class
 		{
-			return EngineHost.Tree(this).Where(go => go.activeInHierarchy).SelectMany(go => go._components.OfType<T>()).ToArray();
+			return EngineHost.Tree(this).Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go._components.OfType<T>()).ToArray();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
