@@ -158,14 +158,14 @@ public class MenuProfileHandlingScript : MonoBehaviour
 		for (i = 0; i < _profilesTextBoxes.Length; ++i)
 		{
 			int j = i;
-			var lastI = _profilesTextBoxes[j];
+			var textBox = _profilesTextBoxes[j];
 			_profilesTextBoxes[j].EditionStopped += () => 
 			{
 				// A non-blank name creates the profile in slot j, shows that slot's delete button and
 				// toggle, hides its focus object as for any filled slot, and toggles it on.
-				if (lastI.Text.Trim() != string.Empty)
+				if (textBox.Text.Trim() != string.Empty)
 				{
-					WBProfileManager.Instance.CreateProfile(j, lastI.Text);
+					WBProfileManager.Instance.CreateProfile(j, textBox.Text);
 					_deleteProfilesButtons[j].gameObject.SetActiveRecursively(true);
 					_profilesFocus[j].gameObject.SetActiveRecursively(false);
 					_profilesToggles[j].gameObject.SetActiveRecursively(true);
@@ -175,7 +175,7 @@ public class MenuProfileHandlingScript : MonoBehaviour
 				{
 					// A blank name is cleared and shown as the localised empty label again.
 					_profilesTextBoxes[j].Text = string.Empty;
-					_profilesTextBoxes[j].GetComponent<TextMesh>().text = LocalisationKit.Instance.Translate("id", WBProfileManager.Instance.GetLang(), "ID_EMPTY");;
+					_profilesTextBoxes[j].GetComponent<TextMesh>().text = LocalisationKit.Instance.Translate("id", WBProfileManager.Instance.GetLang(), "ID_EMPTY");
 				}
 			};
 			
@@ -184,11 +184,11 @@ public class MenuProfileHandlingScript : MonoBehaviour
 			if (WBProfileManager.Instance.ListOfProfiles[j] == null)
 			{
 				_profilesTextBoxes[j].Text = string.Empty;
-				_profilesTextBoxes[j].GetComponent<TextMesh>().text = LocalisationKit.Instance.Translate("id", WBProfileManager.Instance.GetLang(), "ID_EMPTY");;
+				_profilesTextBoxes[j].GetComponent<TextMesh>().text = LocalisationKit.Instance.Translate("id", WBProfileManager.Instance.GetLang(), "ID_EMPTY");
 			}
 			else
 			{
-				_profilesTextBoxes[j].Text = (WBProfileManager.Instance.ListOfProfiles[j].ProfileName);
+				_profilesTextBoxes[j].Text = WBProfileManager.Instance.ListOfProfiles[j].ProfileName;
 			}
 		}
 	}
