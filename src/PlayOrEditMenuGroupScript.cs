@@ -78,7 +78,7 @@ public class PlayOrEditMenuGroupScript : MenuGroupScript
 	#region Private Methods
 	private string GetPathToFile(int id)
 	{
-		return (string.Format("{0}/profileDirectory_{2}/lvl_custom_{1}.xml", Application.persistentDataPath, id, WBProfileManager.Instance.ActiveProfile.ProfileId));
+		return string.Format("{0}/profileDirectory_{2}/lvl_custom_{1}.xml", Application.persistentDataPath, id, WBProfileManager.Instance.ActiveProfile.ProfileId);
 	}
 	#endregion
 
@@ -123,8 +123,8 @@ public class PlayOrEditMenuGroupScript : MenuGroupScript
 			// The value must be a boxed int or the cast throws; 3 sets scene id custom_3 and the
 			// file checked becomes lvl_custom_3.xml.
 			_sceneID		= (int)value;
-			_playButton._sceneID = (String.Format("custom_{0}", (int)value));
-			_editButton._sceneID = (String.Format("custom_{0}", (int)value));
+			_playButton._sceneID = String.Format("custom_{0}", _sceneID);
+			_editButton._sceneID = String.Format("custom_{0}", _sceneID);
 			base.Parameter = value;
 		}
 	}
