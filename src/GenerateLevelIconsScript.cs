@@ -94,14 +94,14 @@ public class GenerateLevelIconsScript : MonoBehaviour
 
             GameObject go = GenerateEditLevelIconAtPos(position, i + _levelFormatStartID);
 
-			ClickAndLoadSceneScript LoadScript = go.GetComponent<ClickAndLoadSceneScript>();
+			ClickAndLoadSceneScript loadScript = go.GetComponent<ClickAndLoadSceneScript>();
 
-			if (LoadScript != null) 
+			if (loadScript != null) 
 			{
 				if (_levelFormat.Contains("{0}"))
-					LoadScript._sceneID = string.Format(_levelFormat, i + _levelFormatStartID);
+					loadScript._sceneID = string.Format(_levelFormat, i + _levelFormatStartID);
 				else
-					LoadScript._sceneID = _levelFormat;
+					loadScript._sceneID = _levelFormat;
 			}
 			
 			ClickAndChangeMenuScript clickChangeMenu = go.GetComponent<ClickAndChangeMenuScript>();
@@ -152,7 +152,7 @@ public class GenerateLevelIconsScript : MonoBehaviour
 
 		// Tutorial markers are children of their icons, so they are destroyed along with them.
 		foreach (var o in _generatedIcons)
-			Destroy(o.gameObject);
+			Destroy(o);
 	}
 	
 	private string GetPathToFile(int id)
@@ -197,7 +197,7 @@ public class GenerateLevelIconsScript : MonoBehaviour
 		// With _desactivated at its default of true, each icon starts inactive.
 		go.SetActiveRecursively(!_desactivated);
 		
-		return (go);
+		return go;
 	}
 	#endregion
 }

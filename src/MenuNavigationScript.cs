@@ -230,7 +230,7 @@ public class MenuNavigationScript : MonoBehaviour {
 		
 		// The click script follows the visibility, so a hidden button cannot be clicked.
 		if (btn != null)
-			elt.GetComponent<ClickablePlaneScript>().enabled = b;
+			btn.enabled = b;
 	}
 	
 	#endregion
